@@ -1,0 +1,359 @@
+using System.ComponentModel;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
+
+//---------------------------------------------------------------------------
+
+namespace System.Windows.ExtControls
+{
+  public partial class SimpleSevenSegment : UserControl
+  {
+    /// <summary>
+    /// Fixed type name string, kept as a constant so it stays the same across renames of the class.
+    /// </summary>
+    public const string CLASS_NAME = "SimpleSevenSegment";
+    public static int MINIMUM_PADDING_X;
+    public static int MINIMUM_PADDING_Y;
+    public static int MINIMUM_SEGMENT_SIZE;
+    public static readonly DependencyProperty SegmentStrokeProperty;
+    public static readonly DependencyProperty SegmentFillOnProperty;
+    public static readonly DependencyProperty SegmentFillOffProperty;
+    public static readonly DependencyProperty DisplayCharacterProperty;
+    private Polygon _segment0;
+    private Polygon _segment1;
+    private Polygon _segment2;
+    private Polygon _segment3;
+    private Polygon _segment4;
+    private Polygon _segment5;
+    private Polygon _segment6;
+    private int _segmentCharacterWidth;
+    private int _segmentCharacterHeight;
+    private SimpleSevenSegment.SegmentFlags _segmentFlags;
+
+    /// <summary>
+    /// All dependency properties use AffectsRender and route changes into the colour or character
+    /// updates, so setting any of them repaints the segments.
+    /// </summary>
+    static SimpleSevenSegment()
+    {
+      SimpleSevenSegment.MINIMUM_PADDING_X = 10;
+      SimpleSevenSegment.MINIMUM_PADDING_Y = 4;
+      SimpleSevenSegment.MINIMUM_SEGMENT_SIZE = 10;
+      SimpleSevenSegment.SegmentStrokeProperty = DependencyProperty.Register("SegmentStroke", typeof (Color), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) (Color) ColorConverter.ConvertFromString("#AAAAAA"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
+      SimpleSevenSegment.SegmentFillOnProperty = DependencyProperty.Register("SegmentFillOn", typeof (Color), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) (Color) ColorConverter.ConvertFromString("#000000"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
+      SimpleSevenSegment.SegmentFillOffProperty = DependencyProperty.Register("SegmentFillOff", typeof (Color), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) (Color) ColorConverter.ConvertFromString("#CCCCCC"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
+      // The default character is a space, which UpdateSegmentCharacter treats as the all-flags
+      // case.
+      SimpleSevenSegment.DisplayCharacterProperty = DependencyProperty.Register(nameof (DisplayCharacter), typeof (char), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) ' ', FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.CharacterChanged)));
+    }
+
+    public SimpleSevenSegment()
+    {
+      this.InitializeComponent();
+      this.CreateSegments();
+    }
+
+    /// <summary>
+    /// Seven polygons are added in index order 0 to 6; UpdateSegmentGeometry and
+    /// UpdateSegmentColors address them by the same indices. Geometry is only assigned on the first
+    /// SizeChanged.
+    /// </summary>
+    private void CreateSegments()
+    {
+      this._segmentCharacterWidth = 120;
+      this._segmentCharacterHeight = 200;
+      this._segment0 = new Polygon();
+      this._segment1 = new Polygon();
+      this._segment2 = new Polygon();
+      this._segment3 = new Polygon();
+      this._segment4 = new Polygon();
+      this._segment5 = new Polygon();
+      this._segment6 = new Polygon();
+      // Clipping is off so strokes drawn past the polygon bounds stay visible.
+      this._segment0.ClipToBounds = false;
+      this._segment1.ClipToBounds = false;
+      this._segment2.ClipToBounds = false;
+      this._segment3.ClipToBounds = false;
+      this._segment4.ClipToBounds = false;
+      this._segment5.ClipToBounds = false;
+      this._segment6.ClipToBounds = false;
+      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment0);
+      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment1);
+      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment2);
+      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment3);
+      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment4);
+      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment5);
+      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment6);
+    }
+
+    [Description("The segment's outline stroke bush.")]
+    [Category("Appearence")]
+    [Bindable(true)]
+    [Browsable(true)]
+    public Color SegmentStroke
+    {
+      get
+      {
+        return (Color) this.GetValue(SimpleSevenSegment.SegmentStrokeProperty);
+      }
+      set
+      {
+        this.SetValue(SimpleSevenSegment.SegmentStrokeProperty, (object) value);
+      }
+    }
+
+    [Bindable(true)]
+    [Browsable(true)]
+    [Description("The segment's fill bush for on segments.")]
+    [Category("Appearence")]
+    public Color SegmentFillOn
+    {
+      get
+      {
+        return (Color) this.GetValue(SimpleSevenSegment.SegmentFillOnProperty);
+      }
+      set
+      {
+        this.SetValue(SimpleSevenSegment.SegmentFillOnProperty, (object) value);
+      }
+    }
+
+    [Bindable(true)]
+    [Browsable(true)]
+    [Category("Appearence")]
+    [Description("The segment's fill bush for off segments.")]
+    public Color SegmentFillOff
+    {
+      get
+      {
+        return (Color) this.GetValue(SimpleSevenSegment.SegmentFillOffProperty);
+      }
+      set
+      {
+        this.SetValue(SimpleSevenSegment.SegmentFillOffProperty, (object) value);
+      }
+    }
+
+    [Description("The character to display.")]
+    [Category("Appearence")]
+    [Bindable(true)]
+    [Browsable(true)]
+    public char DisplayCharacter
+    {
+      get
+      {
+        return (char) this.GetValue(SimpleSevenSegment.DisplayCharacterProperty);
+      }
+      set
+      {
+        this.SetValue(SimpleSevenSegment.DisplayCharacterProperty, (object) value);
+      }
+    }
+
+    private static void ColorInfoChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+    {
+      (obj as SimpleSevenSegment).UpdateSegmentColors();
+    }
+
+    /// <summary>
+    /// A change to or from a space rebuilds the flags; any other change only repaints with the
+    /// existing flags, so switching between two non-space characters keeps the old segment pattern.
+    /// </summary>
+    private static void CharacterChanged(
+      DependencyObject obj,
+      DependencyPropertyChangedEventArgs e)
+    {
+      SimpleSevenSegment simpleSevenSegment = obj as SimpleSevenSegment;
+      if ((char) e.OldValue == ' ' || (char) e.NewValue == ' ')
+        simpleSevenSegment.UpdateSegmentCharacter();
+      else
+        simpleSevenSegment.UpdateSegmentColors();
+    }
+
+    private void HandleSizeChanged(object sender, SizeChangedEventArgs e)
+    {
+      this.UpdateSegmentGeometry();
+    }
+
+    /// <summary>
+    /// Segment width scales with height in steps of 200 pixels: a height of 450 gives 450 / 200 =
+    /// 2, so width 20. Below 200 the padding is subtracted and retried, and if still under 1 the
+    /// minimum of 10 is used.
+    /// </summary>
+    private void UpdateSegmentGeometry()
+    {
+      int num1 = MathUtils.RoundDoubleToInt(this.RenderSize.Height);
+      int num2 = num1;
+      int num3 = num2 / 200;
+      int widthOfSegment = SimpleSevenSegment.MINIMUM_SEGMENT_SIZE;
+      if (num3 < 1)
+      {
+        num2 = num1 - SimpleSevenSegment.MINIMUM_PADDING_Y;
+        num3 = num2 / 200;
+      }
+      if (num3 >= 1)
+      {
+        // Clamped so the width never drops below MINIMUM_SEGMENT_SIZE.
+        widthOfSegment = num3 * 10;
+        if (widthOfSegment < SimpleSevenSegment.MINIMUM_SEGMENT_SIZE)
+          widthOfSegment = SimpleSevenSegment.MINIMUM_SEGMENT_SIZE;
+      }
+      Segment7Renderer.SetSegmentGeometry(this._segment0, 0, widthOfSegment);
+      Segment7Renderer.SetSegmentGeometry(this._segment1, 1, widthOfSegment);
+      Segment7Renderer.SetSegmentGeometry(this._segment2, 2, widthOfSegment);
+      Segment7Renderer.SetSegmentGeometry(this._segment3, 3, widthOfSegment);
+      Segment7Renderer.SetSegmentGeometry(this._segment4, 4, widthOfSegment);
+      Segment7Renderer.SetSegmentGeometry(this._segment5, 5, widthOfSegment);
+      Segment7Renderer.SetSegmentGeometry(this._segment6, 6, widthOfSegment);
+    }
+
+    /// <summary>
+    /// Each flag takes one low bit of the character code, bit 0 for segment 0 through bit 6 for
+    /// segment 6; a space sets every flag.
+    /// </summary>
+    private void UpdateSegmentCharacter()
+    {
+      if (this.DisplayCharacter == ' ')
+      {
+        this._segmentFlags.Set(true, true, true, true, true, true, true);
+      }
+      else
+      {
+        this._segmentFlags.Segment0 = (this.DisplayCharacter & 1) > '\0';
+        this._segmentFlags.Segment1 = (this.DisplayCharacter & 2) > '\0';
+        this._segmentFlags.Segment2 = (this.DisplayCharacter & 4) > '\0';
+        this._segmentFlags.Segment3 = (this.DisplayCharacter & 8) > '\0';
+        this._segmentFlags.Segment4 = (this.DisplayCharacter & 16) > '\0';
+        this._segmentFlags.Segment5 = (this.DisplayCharacter & ' ') > '\0';
+        this._segmentFlags.Segment6 = (this.DisplayCharacter & '@') > '\0';
+      }
+      // Colours are reapplied here because the fill pattern is chosen from the flags just
+      // computed.
+      this.UpdateSegmentColors();
+    }
+
+    /// <summary>
+    /// Fresh brushes are created on every call. Fills are chosen by the first set flag in order 0
+    /// to 6, each branch giving a fixed on/off pattern; when no flag among 0 to 5 is set, every
+    /// segment is filled with the off colour.
+    /// </summary>
+    private void UpdateSegmentColors()
+    {
+      Color color1 = this.SegmentStroke;
+      Color segmentFillOn = this.SegmentFillOn;
+      Color segmentFillOff = this.SegmentFillOff;
+      Color color2 = color1;
+      this._segment0.Stroke = (Brush) new SolidColorBrush(color2);
+      this._segment1.Stroke = (Brush) new SolidColorBrush(color2);
+      this._segment2.Stroke = (Brush) new SolidColorBrush(color2);
+      this._segment3.Stroke = (Brush) new SolidColorBrush(color2);
+      this._segment4.Stroke = (Brush) new SolidColorBrush(color2);
+      this._segment5.Stroke = (Brush) new SolidColorBrush(color2);
+      this._segment6.Stroke = (Brush) new SolidColorBrush(color2);
+      if (this._segmentFlags.Segment0)
+      {
+        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+      }
+      else if (this._segmentFlags.Segment1)
+      {
+        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+      }
+      else if (this._segmentFlags.Segment2)
+      {
+        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+      }
+      else if (this._segmentFlags.Segment3)
+      {
+        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+      }
+      else if (this._segmentFlags.Segment4)
+      {
+        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+      }
+      else if (this._segmentFlags.Segment5)
+      {
+        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+      }
+      else
+      {
+        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+      }
+    }
+
+    /// <summary>
+    /// Mutable struct held in a field, so it is updated in place through the field rather than
+    /// through a copy.
+    /// </summary>
+    private struct SegmentFlags
+    {
+      public bool Segment0;
+      public bool Segment1;
+      public bool Segment2;
+      public bool Segment3;
+      public bool Segment4;
+      public bool Segment5;
+      public bool Segment6;
+
+      public void Set(
+        bool segment0,
+        bool segment1,
+        bool segment2,
+        bool segment3,
+        bool segment4,
+        bool segment5,
+        bool segment6)
+      {
+        this.Segment0 = segment0;
+        this.Segment1 = segment1;
+        this.Segment2 = segment2;
+        this.Segment3 = segment3;
+        this.Segment4 = segment4;
+        this.Segment5 = segment5;
+        this.Segment6 = segment6;
+      }
+    }
+  }
+}
