@@ -19,7 +19,7 @@ namespace System.Windows.ExtControls
     /// Write-only in effect: the getter always returns null, so reading this back never reflects
     /// the brush last assigned.
     /// </summary>
-    public SolidColorBrush FillBrush
+    public SolidColorBrush Color
     {
       get
       {

@@ -30,6 +30,8 @@ namespace System.Windows.ExtControls
     private int _segmentCharacterWidth;
     private int _segmentCharacterHeight;
     private SimpleSevenSegment.SegmentFlags _segmentFlags;
+    // Segment bits of the digits 0 to 9: bit 0 is the top segment, then clockwise, bit 6 the middle.
+    private static readonly int[] DigitSegments = new int[10] { 0x3F, 0x06, 0x5B, 0x4F, 0x66, 0x6D, 0x7D, 0x07, 0x7F, 0x6F };
 
     /// <summary>
     /// All dependency properties use AffectsRender and route changes into the colour or character
@@ -157,18 +159,14 @@ namespace System.Windows.ExtControls
     }
 
     /// <summary>
-    /// A change to or from a space rebuilds the flags; any other change only repaints with the
-    /// existing flags, so switching between two non-space characters keeps the old segment pattern.
+    /// Every change of character rebuilds the flags and repaints the segments.
     /// </summary>
     private static void CharacterChanged(
       DependencyObject obj,
       DependencyPropertyChangedEventArgs e)
     {
       SimpleSevenSegment simpleSevenSegment = obj as SimpleSevenSegment;
-      if ((char) e.OldValue == ' ' || (char) e.NewValue == ' ')
-        simpleSevenSegment.UpdateSegmentCharacter();
-      else
-        simpleSevenSegment.UpdateSegmentColors();
+      simpleSevenSegment.UpdateSegmentCharacter();
     }
 
     private void HandleSizeChanged(object sender, SizeChangedEventArgs e)
@@ -228,15 +226,13 @@ namespace System.Windows.ExtControls
         this._segmentFlags.Segment5 = (this.DisplayCharacter & ' ') > '\0';
         this._segmentFlags.Segment6 = (this.DisplayCharacter & '@') > '\0';
       }
-      // Colours are reapplied here because the fill pattern is chosen from the flags just
-      // computed.
+      // Colours are reapplied here because each segment's fill follows the flags just computed.
       this.UpdateSegmentColors();
     }
 
     /// <summary>
-    /// Fresh brushes are created on every call. Fills are chosen by the first set flag in order 0
-    /// to 6, each branch giving a fixed on/off pattern; when no flag among 0 to 5 is set, every
-    /// segment is filled with the off colour.
+    /// Fresh brushes are created on every call. Each segment is filled with the on colour when its
+    /// own flag is set and with the off colour otherwise.
     /// </summary>
     private void UpdateSegmentColors()
     {
@@ -251,75 +247,47 @@ namespace System.Windows.ExtControls
       this._segment4.Stroke = (Brush) new SolidColorBrush(color2);
       this._segment5.Stroke = (Brush) new SolidColorBrush(color2);
       this._segment6.Stroke = (Brush) new SolidColorBrush(color2);
-      if (this._segmentFlags.Segment0)
+      this._segment0.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment0 ? segmentFillOn : segmentFillOff);
+      this._segment1.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment1 ? segmentFillOn : segmentFillOff);
+      this._segment2.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment2 ? segmentFillOn : segmentFillOff);
+      this._segment3.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment3 ? segmentFillOn : segmentFillOff);
+      this._segment4.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment4 ? segmentFillOn : segmentFillOff);
+      this._segment5.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment5 ? segmentFillOn : segmentFillOff);
+      this._segment6.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment6 ? segmentFillOn : segmentFillOff);
+    }
+
+    /// <summary>
+    /// Shows a digit from 0 to 9: its character carries the digit's segment bits (see
+    /// UpdateSegmentCharacter).
+    /// </summary>
+    public void DisplayChar(int digit)
+    {
+      this.DisplayCharacter = (char) SimpleSevenSegment.DigitSegments[digit];
+    }
+
+    /// <summary>
+    /// Sizes the control to the 120 x 200 character box times the scales; the segments, drawn in
+    /// that box, are scaled with it.
+    /// </summary>
+    public void Sizing(double horizontalScale, double verticalScale)
+    {
+      this.Width = this._segmentCharacterWidth * horizontalScale;
+      this.Height = this._segmentCharacterHeight * verticalScale;
+      this.canvasSimpleSevenSegment.RenderTransform = (Transform) new ScaleTransform(horizontalScale, verticalScale);
+    }
+
+    /// <summary>
+    /// The on-segment fill, as a brush.
+    /// </summary>
+    public SolidColorBrush Color
+    {
+      get
       {
-        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
+        return new SolidColorBrush(this.SegmentFillOn);
       }
-      else if (this._segmentFlags.Segment1)
+      set
       {
-        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-      }
-      else if (this._segmentFlags.Segment2)
-      {
-        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-      }
-      else if (this._segmentFlags.Segment3)
-      {
-        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-      }
-      else if (this._segmentFlags.Segment4)
-      {
-        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-      }
-      else if (this._segmentFlags.Segment5)
-      {
-        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOn);
-      }
-      else
-      {
-        this._segment0.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment1.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment2.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment3.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment4.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment5.Fill = (Brush) new SolidColorBrush(segmentFillOff);
-        this._segment6.Fill = (Brush) new SolidColorBrush(segmentFillOff);
+        this.SegmentFillOn = value.Color;
       }
     }
 
