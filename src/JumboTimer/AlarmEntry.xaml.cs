@@ -7,9 +7,15 @@ namespace JumboTimer
   public partial class AlarmEntry : UserControl
   {
     /// <summary>
-    /// The timer argument is accepted but not stored, so entries show no timer-specific content
-    /// from this constructor.
+    /// Shows the timer's mode, its time (the alarm time of a clock), its title and its message.
     /// </summary>
-    public AlarmEntry(TimerWindow tw) => this.InitializeComponent();
+    public AlarmEntry(TimerWindow tw)
+    {
+      this.InitializeComponent();
+      this.modeLabel.Content = tw.Mode;
+      this.timeLabel.Content = tw.Mode == TimerMode.Clock ? tw.Timer.alarmStr : tw.Time.ToString();
+      this.messageTitle.Text = tw.Timer.Title;
+      this.messageText.Text = tw.Timer.PopupText;
+    }
   }
 }

@@ -39,9 +39,9 @@ namespace JumboTimer
     public void UpdateList()
     {
       this.stackPanel.Children.Clear();
-      if (Settings.ShowOpenPopups)
+      if (Properties.Settings.Default.ShowOpenPopups)
       {
-        foreach (TimerWindow timerWindow in TimerWindow.OpenWindows())
+        foreach (TimerWindow timerWindow in WindowManager.Windows)
         {
           if (timerWindow.pauseStatus != TimerWindow.WhenPaused.NotPaused && !timerWindow.shownPopup && !timerWindow.alarmPopup)
           {
@@ -67,6 +67,7 @@ namespace JumboTimer
 
     private void Button_Click(object sender, RoutedEventArgs e)
     {
+      this.FadeOutAndClose();
     }
 
     public void FadeOutAndClose()
@@ -83,16 +84,16 @@ namespace JumboTimer
       // DragMove blocks until the button is released, so the position saved next is the final
       // dragged location.
       this.DragMove();
-      Settings.DefaultAlarmPoint = new Point(this.Left, this.Top);
-      Settings.SaveSettings();
+      Properties.Settings.Default.DefaultAlarmPoint = new Point(this.Left, this.Top);
+      Properties.Settings.Default.Save();
     }
 
     private void alarmPopup_Closing(object sender, CancelEventArgs e)
     {
       // Any close, including the fade-out, clears ShowOpenPopups and persists that choice.
-      Settings.ShowOpenPopups = false;
-      Settings.ClosedPopup = true;
-      Settings.SaveSettings();
+      Properties.Settings.Default.ShowOpenPopups = false;
+      Properties.Settings.Default.ClosedPopup = true;
+      Properties.Settings.Default.Save();
     }
 
     private void Window_ActivationChanged(object obj, EventArgs args)

@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Media.Animation;
 using System.Windows.Threading;
 
 using System.Windows.ExtControls;
@@ -44,9 +45,70 @@ namespace JumboTimer
         SolidColorBrush backgroundBrush;
         SolidColorBrush inactiveBrush;
 
+        // The digits, in the order of DigitPlace.
+        SimpleSevenSegment[] digits;
+
+        // The timer's edit dialog while it is open.
+        public EditDialog editDialog;
+
+        // Set by Functions.OpenAlarmPopup: the alarm is postponed by five minutes.
+        public bool Postpone;
+
+        // True while Functions.ApplySettings re-renders this window.
+        public bool ApplyingSettings;
+
+        // The least move that Functions.LimitLocationToScreen writes.
+        public double ZeroPointFive;
+
+        public double dpiFactorX = 1.0;
+        public double dpiFactorY = 1.0;
+
+        // True while this timer's alarm message is open; set once it has been answered.
+        public bool alarmPopup;
+        public bool shownPopup;
+
+        // The timers closed with Close.
+        public static List<TimerWindow> ClosedTimerList = new List<TimerWindow>();
+
+        public enum WhenPaused { NotPaused, Paused, Finished }
+
+        public WhenPaused pauseStatus
+        {
+            get { return State == TimerState.PAUSED ? WhenPaused.Paused : State == TimerState.FINISHED ? WhenPaused.Finished : WhenPaused.NotPaused; }
+        }
+
+        // The hotkey that opens the timers, while it is enabled.
+        public Key reopenHotkey
+        {
+            get { return Properties.Settings.Default.hk1Enabled ? KeyInterop.KeyFromVirtualKey(Properties.Settings.Default.hk1Key) : Key.None; }
+        }
+
+        public TimerAttribs Timer
+        {
+            get { return attribs; }
+        }
+
+        // What ChangeState set last.
+        public TimerState State { get; private set; }
+
+        // The mode the window runs in: Timer.Mode as it was at Init and at the last Reset.
+        public TimerMode Mode { get; private set; }
+
+        // The timer's set time.
+        public TimeSpan Time
+        {
+            get { return attribs.TimeSpan; }
+            set { attribs.TimeSpan = value; }
+        }
+
+        public KeyboardHook Hook1 { get { return WindowManager.KeyboardHooks[0]; } }
+        public KeyboardHook Hook2 { get { return WindowManager.KeyboardHooks[1]; } }
+        public KeyboardHook Hook3 { get { return WindowManager.KeyboardHooks[2]; } }
+
         public TimerWindow(TimerAttribs att, bool cloned = false)
         {
             InitializeComponent();
+            digits = new SimpleSevenSegment[] { tenDays, singleDays, tenHours, singleHours, tenMinutes, singleMinutes, tenSeconds, singleSeconds, tenMilliseconds, singleMilliseconds };
 
             // Called in the constructor; the helper forces a window handle to exist before Show,
             // so the style is applied before the window first appears.
@@ -66,6 +128,7 @@ namespace JumboTimer
         public void Init(TimerAttribs att)
         {
             attribs = att;
+            Mode = att.Mode;
 
             App app = (App)Application.Current;
             tickerInterval = app.Settings.refreshPeriod;
@@ -158,16 +221,16 @@ namespace JumboTimer
             Width = attribs.window_width;
             Height = attribs.window_height;
 
-            titleLabel.Content = attribs.title;
+            titleLabel.Text = attribs.Title;
             warningLabel.Content = "";
             warningLabel.Visibility = Visibility.Hidden;
 
             // colors
-            backgroundBrush = new SolidColorBrush(Color.FromArgb(255, attribs.backgroundR, attribs.backgroundG, attribs.backgroundB));
+            backgroundBrush = new SolidColorBrush(Color.FromArgb(255, attribs.BackgroundColor.R, attribs.BackgroundColor.G, attribs.BackgroundColor.B));
             // The inactive LED background is the background color at one third strength per
             // channel, for example 180 becomes 60.
-            inactiveBrush = new SolidColorBrush(Color.FromArgb(255, (byte)(attribs.backgroundR / 3), (byte)(attribs.backgroundG / 3), (byte)(attribs.backgroundB / 3)));
-            foregroundBrush = new SolidColorBrush(Color.FromArgb(255, attribs.foregroundR, attribs.foregroundG, attribs.foregroundB));
+            inactiveBrush = new SolidColorBrush(Color.FromArgb(255, (byte)(attribs.BackgroundColor.R / 3), (byte)(attribs.BackgroundColor.G / 3), (byte)(attribs.BackgroundColor.B / 3)));
+            foregroundBrush = new SolidColorBrush(Color.FromArgb(255, attribs.DigitsColor.R, attribs.DigitsColor.G, attribs.DigitsColor.B));
 
             border.Background = backgroundBrush;
             titleLabel.Foreground = foregroundBrush;
@@ -177,7 +240,20 @@ namespace JumboTimer
 
             fadeInterval = (App.Current as App).Settings.fadeInterval;
             Opacity = attribs.opacity;
-            
+
+            SetDigitsColor(attribs.DigitsColor);
+            SetInactiveSegmentsColor(attribs.InactiveSegmentsColor);
+
+            // Applying attributes always returns the controls to the reset state; any running
+            // display is refreshed by the next tick.
+            ChangeState(TimerState.RESETED);
+
+            hideMenuItem.IsChecked = attribs.Hide;
+        }
+
+        public void SetDigitsColor(Color color)
+        {
+            foregroundBrush = new SolidColorBrush(color);
             tenDays.Color = foregroundBrush;
             singleDays.Color = foregroundBrush;
             daysHoursDelimiter.Color = foregroundBrush;
@@ -192,12 +268,65 @@ namespace JumboTimer
             secondsMillisecondsDelimiter.Color = foregroundBrush;
             tenMilliseconds.Color = foregroundBrush;
             singleMilliseconds.Color = foregroundBrush;
+        }
 
-            // Applying attributes always returns the controls to the reset state; any running
-            // display is refreshed by the next tick.
-            ChangeState(TimerState.RESETED);
+        public void SetInactiveSegmentsColor(Color color)
+        {
+            foreach (SimpleSevenSegment digit in digits)
+                digit.SegmentFillOff = color;
+        }
 
-            hideMenuItem.IsChecked = attribs.isHidden;
+        /// <summary>
+        /// Hides the window or shows it again, fading over fadeInterval.
+        /// </summary>
+        public void ChangeHiddenState(bool hide)
+        {
+            attribs.Hide = hide;
+            hideMenuItem.IsChecked = hide;
+            if (!hide)
+                Show();
+
+            DoubleAnimation fade = new DoubleAnimation(hide ? 0 : attribs.opacity, new Duration(TimeSpan.FromMilliseconds(fadeInterval)));
+            if (hide)
+                fade.Completed += (obj, args) => Hide();
+            BeginAnimation(OpacityProperty, fade);
+        }
+
+        public void SetTextLabel(string text, Color color)
+        {
+            warningLabel.Content = text;
+            warningLabel.Foreground = new SolidColorBrush(color);
+            warningLabel.Visibility = Visibility.Visible;
+        }
+
+        public void SetTopmost()
+        {
+            Topmost = true;
+        }
+
+        /// <summary>
+        /// Shows the time of day again, in the given digit colour.
+        /// </summary>
+        public void ResetClockHands(Color color)
+        {
+            SetDigitsColor(color);
+            UpdateDisplay();
+        }
+
+        public void showLED(DigitPlace place, int value)
+        {
+            digits[(int)place].DisplayChar(value);
+        }
+
+        public bool EditDialogOpen()
+        {
+            return editDialog != null;
+        }
+
+        internal void CloseNotifyIcon()
+        {
+            if (trayIcon != null)
+                trayIcon.Dispose();
         }
 
         System.Windows.Forms.NotifyIcon trayIcon = null;
@@ -220,7 +349,7 @@ namespace JumboTimer
                 trayIcon = new System.Windows.Forms.NotifyIcon
                 {
                     Icon = new System.Drawing.Icon(iconStream),
-                    Text = this.attribs.title,
+                    Text = this.attribs.Title,
                     ContextMenuStrip = new Forms.ContextMenuStrip(),
                     Visible = true,
                 };
@@ -279,7 +408,7 @@ namespace JumboTimer
             
             // A left click toggles hidden state. The early return keeps the second block from
             // undoing the hide. Other buttons are ignored.
-            if (!this.attribs.isHidden && e.Button == Forms.MouseButtons.Left)
+            if (!this.attribs.Hide && e.Button == Forms.MouseButtons.Left)
             {
                 this.ChangeHiddenState(true);
 
@@ -348,7 +477,7 @@ namespace JumboTimer
 
                 bool entered = false;
                 foreach(Window win in Application.Current.Windows)
-                    if (win is TimerWindow || win is Options || win is HelpWindow)
+                    if (win is TimerWindow || win is HelpWindow)
                         if (win.IsMouseDirectlyOver)
                         {
                             entered = true;
@@ -390,6 +519,10 @@ namespace JumboTimer
             if (!initialized) 
                 return;
 
+            // The place is kept in the attributes, which the saved timers store.
+            attribs.window_left = Left;
+            attribs.window_top = Top;
+
             // display left corner buttons
             buttons.Visibility = Visibility.Visible;
 
@@ -412,6 +545,12 @@ namespace JumboTimer
             // 100 ms timer to run.
             if (resizeTimer != null)
                 resizeTimer.Stop();
+
+            if (initialized)
+            {
+                attribs.window_width = Width;
+                attribs.window_height = Height;
+            }
 
             // Every other timer window takes this window's size, position and button visibility.
             IEnumerable<Window> timers = Application.Current.Windows.OfType<Window>().Where(x => x is TimerWindow && !(x is MainWindow));
@@ -485,7 +624,7 @@ namespace JumboTimer
         /// </summary>
         private void ContextMenu_Opened(object sender, RoutedEventArgs e)
         {
-            hideMenuItem.IsChecked = attribs.isHidden;
+            hideMenuItem.IsChecked = attribs.Hide;
         }
 
         /// <summary>
@@ -493,12 +632,7 @@ namespace JumboTimer
         /// </summary>
         private void mnuOptions(object sender, System.Windows.RoutedEventArgs e)
         {
-            App app = (App)Application.Current;
-            app.OptionsWindow.Init(this);
-            // Dialogs open below and to the right of the timer so they do not cover it.
-            app.OptionsWindow.Left = this.Left + this.Width;
-            app.OptionsWindow.Top = this.Top + this.Height;
-            app.OptionsWindow.ShowDialog();
+            Functions.OpenEditDialog(this);
         }
 
         /// <summary>
@@ -506,9 +640,9 @@ namespace JumboTimer
         /// </summary>
         private void mnuClone(object sender, System.Windows.RoutedEventArgs e)
         {
-            // The getter stamps the current time and window geometry into the attributes before
-            // they are handed to the clone.
-            TimerAttribs att = this.TimerAttribs;
+            // The getter stamps the current time and window geometry into the attributes; the
+            // clone gets its own copy of them.
+            TimerAttribs att = this.TimerAttribs.Clone();
             TimerWindow win = new TimerWindow(att, true);
             win.Show();
 
@@ -565,6 +699,7 @@ namespace JumboTimer
         private void mnuClose_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             (App.Current as App).Settings.timerAttribsList.Remove(this.TimerAttribs);
+            ClosedTimerList.Add(this);
             Close();
 
             foreach (Window w in Application.Current.Windows)
@@ -594,12 +729,8 @@ namespace JumboTimer
             if (trayIcon != null)
                 trayIcon.Dispose();
 
-            // Closing each window runs its Closing handler, which disposes its tray icon.
-            foreach (Window win in Application.Current.Windows)
-                win.Close();
-
-            // Ends the process at once, whatever windows or timers remain.
-            Environment.Exit(0);
+            // Saves the timers and settings, closes every timer and ends the process.
+            Functions.CloseAndExitAll();
         }
 
         /// <summary>
@@ -622,15 +753,16 @@ namespace JumboTimer
         /// </summary>
         private void Tick()
         {
-            TimeSpan diff = DateTime.Now - startTime;
+            TimeSpan diff = ShownTime();
             double hascale  = (App.Current as App).Settings.m_horizontalFontScale;
             double vscale = (App.Current as App).Settings.m_verticalFontScale;
 
-            // Clamps the elapsed time to the limit so the display freezes at maxTime. Stopping the
-            // ticker here keeps this branch from running on every later tick.
-            if (diff > attribs.maxTime)
+            // Clamps the time to the limit so the display freezes at maxTime, or at zero when a
+            // countdown runs out. Stopping the ticker here keeps this branch from running on every
+            // later tick.
+            if (diff > attribs.maxTime || diff < TimeSpan.Zero)
             {
-                diff = attribs.maxTime;
+                diff = diff < TimeSpan.Zero ? TimeSpan.Zero : attribs.maxTime;
                 ticker.Stop();
                 ChangeState(TimerState.FINISHED);
 
@@ -665,6 +797,18 @@ namespace JumboTimer
             // alarm.
             if(attribs.alarmStr != "")
                 WatchAlarm();
+        }
+
+        /// <summary>
+        /// What the display shows: the time left to Time in CountDown, the time elapsed in
+        /// CountUp, the time of day in Clock.
+        /// </summary>
+        private TimeSpan ShownTime()
+        {
+            if (Mode == TimerMode.Clock)
+                return DateTime.Now.TimeOfDay;
+            TimeSpan elapsed = DateTime.Now - startTime;
+            return Mode == TimerMode.CountDown ? Time - elapsed : elapsed;
         }
 
         private void WatchAlarm() 
@@ -715,11 +859,24 @@ namespace JumboTimer
 
             ChangeState(TimerState.FINISHED);
 
-            if (attribs.showMessage)
-                MessageBox.Show(attribs.messageForEnd, "Stopwatch " + attribs.title + " has expired");
+            // The list of open timers comes up beside the alarm, one popup at a time.
+            if (Properties.Settings.Default.ShowOpenPopups)
+            {
+                AlarmPopup popup = Application.Current.Windows.OfType<AlarmPopup>().FirstOrDefault();
+                if (popup != null)
+                    popup.UpdateList();
+                else
+                    new AlarmPopup { Left = Properties.Settings.Default.DefaultAlarmPoint.X, Top = Properties.Settings.Default.DefaultAlarmPoint.Y }.Show();
+            }
 
-            if(attribs.playAlarm)
-                (Application.Current as App).player.Play();
+            // The sound rings while the message is open; postponing resets the timer, which
+            // stops it.
+            Functions.PlaySound(attribs);
+
+            alarmPopup = true;
+            Functions.OpenAlarmPopup(this);
+            alarmPopup = false;
+            shownPopup = true;
         }
 
         /// <summary>
@@ -750,6 +907,8 @@ namespace JumboTimer
             attribs.timeStamp = new DateTime(1);
             
             startTime = DateTime.Now;
+            Mode = attribs.Mode;
+            shownPopup = false;
 
             // The one-tick value is never later than startTime, so WatchAlarm's cached branch
             // fails and the alarm moment is computed again on the next tick.
@@ -768,6 +927,8 @@ namespace JumboTimer
         /// <param name="state">New timer state</param>
         private void ChangeState(TimerState state)
         {
+            State = state;
+
             // RESETED and COUNTING restore the inactive LED background; PAUSED and FINISHED keep
             // the current one.
             switch(state) {
@@ -809,7 +970,7 @@ namespace JumboTimer
         /// </summary>
         public void UpdateDisplay()
         {
-            TimeSpan diff = DateTime.Now - startTime;
+            TimeSpan diff = ShownTime();
             double hascale = (App.Current as App).Settings.m_horizontalFontScale;
             double vscale = (App.Current as App).Settings.m_verticalFontScale;
 
@@ -918,7 +1079,7 @@ namespace JumboTimer
                 "Please purchase a license via the \"Order JumboTimer Premium\" entry in the timer's context menu, " +
                 "and then activate it via the \"Activate Premium Version\" item.", "Trial period expired!");
 
-            titleLabel.Content = "Trial period expired!";
+            titleLabel.Text = "Trial period expired!";
             titleLabel.Foreground = new SolidColorBrush(Colors.Red);
 
             ContextMenu menu = new ContextMenu();
