@@ -380,10 +380,7 @@ namespace JumboTimer
         {
             try
             {
-                using (Activation_Form form = new Activation_Form())
-                {
-                    form.ShowDialog();
-                }
+                new GameAssistWindow().ShowDialog();
             }
             catch { }
         }
@@ -392,7 +389,7 @@ namespace JumboTimer
         {
             try
             {
-                System.Diagnostics.Process.Start("https://help.example/jumbotimer/help");
+                new HelpWindow().Show();
             }
             catch { }
         }
@@ -401,11 +398,7 @@ namespace JumboTimer
         {
             try
             {
-                using (AboutBox form = new AboutBox())
-                {
-                    form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-                    form.ShowDialog();
-                }
+                new AboutWindow().ShowDialog();
             }
             catch
             {
@@ -524,7 +517,7 @@ namespace JumboTimer
             for (int i = 0; i < WindowManager.Count; ++i)
             {
                 TimerWindow w = WindowManager.GetTimer(i);
-                w.Open_Timer(null, null);
+                w.ChangeHiddenState(false);
             }
         }
 
@@ -533,7 +526,7 @@ namespace JumboTimer
             for (int i = 0; i < WindowManager.Count; ++i)
             {
                 TimerWindow w = WindowManager.GetTimer(i);
-                w.StartStopTimer(null, null);
+                w.StartStopTimer();
             }
         }
 
@@ -542,7 +535,7 @@ namespace JumboTimer
             for (int i = 0; i < WindowManager.Count; ++i)
             {
                 TimerWindow w = WindowManager.GetTimer(i);
-                w.ResetTimer(null, null);
+                w.Reset();
             }
         }
 
@@ -655,12 +648,14 @@ namespace JumboTimer
         #region Closing application
 
         /// <summary>
-        /// Removes timers from the highest index down so the remaining indices stay valid. Settings
-        /// are saved before the timer file. The startup shortcut is deleted and then offered again
-        /// on every exit.
+        /// The timer file is saved first, while the timers are still open. Timers are then removed
+        /// from the highest index down so the remaining indices stay valid. The startup shortcut is
+        /// deleted and then offered again on every exit.
         /// </summary>
         internal static void CloseAndExitAll()
         {
+            Functions.SaveWindows(DateTime.Now);
+
             for (int i = WindowManager.Count - 1; i >= 0; --i)
             {
                 WindowManager.RemoveAt(i);
@@ -669,7 +664,6 @@ namespace JumboTimer
             WindowManager.CloseNotifyIcons();
             Properties.Settings.Default.Save();
 
-            Functions.SaveWindows(DateTime.Now);
             Functions.DeleteShortcut();
             Functions.CreateShortcut();
             Environment.Exit(0);
@@ -800,15 +794,15 @@ namespace JumboTimer
 
                 w.SetDigitsColor(w.Timer.DigitsColor);
                 w.SetInactiveSegmentsColor(w.Timer.InactiveSegmentsColor);
-                w.bg.Background = new SolidColorBrush(w.Timer.BackgroundColor);
-                w.outerBorder.BorderBrush = new SolidColorBrush(w.Timer.BorderColor);
+                w.border.Background = new SolidColorBrush(w.Timer.BackgroundColor);
+                w.border.BorderBrush = new SolidColorBrush(w.Timer.BorderColor);
                 w.easterEgg.Foreground = new SolidColorBrush(w.Timer.DigitsColor);
                 w.ZeroPointFive = 0.5;
 
-                w.Days.Visibility = w.DayCol.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowDays) ? Visibility.Visible : Visibility.Collapsed;
-                w.Hours.Visibility = w.Colon1.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowHours) ? Visibility.Visible : Visibility.Collapsed;
-                w.S0.Visibility = w.S1.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowSeconds) ? Visibility.Visible : Visibility.Collapsed;
-                w.Tenth.Visibility = w.DotCol.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowTenths) ? Visibility.Visible : Visibility.Collapsed;
+                w.Days.Visibility = w.daysHoursDelimiter.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowDays) ? Visibility.Visible : Visibility.Collapsed;
+                w.Hours.Visibility = w.hoursMinutesDelimiter.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowHours) ? Visibility.Visible : Visibility.Collapsed;
+                w.tenSeconds.Visibility = w.singleSeconds.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowSeconds) ? Visibility.Visible : Visibility.Collapsed;
+                w.Tenth.Visibility = w.secondsMillisecondsDelimiter.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowTenths) ? Visibility.Visible : Visibility.Collapsed;
 
                 if (w.Timer.ShowTitle)
                 {
@@ -976,7 +970,7 @@ namespace JumboTimer
             // Casts every application window, as in ToggleVisibility.
             foreach (TimerWindow w in Application.Current.Windows)
                 if (w.State == TimerState.Finished)
-                    w.ResetTimer();
+                    w.Reset();
         }
 
         /// <summary>
@@ -1013,9 +1007,9 @@ namespace JumboTimer
                 // Postponing resets the timer, adds 5 minutes to its time and restarts it.
                 // Example: a zero countdown runs 5:00 again.
                 Functions.ApplySettings();
-                tw.ResetTimer();
+                tw.Reset();
                 tw.Time = tw.Time.Add(new TimeSpan(0, 5, 0));
-                tw.StartTimer();
+                tw.StartStopTimer();
                 tw.TimeAndTextBox.Text = "";
             }
             else
@@ -1036,15 +1030,15 @@ namespace JumboTimer
         }
 
         /// <summary>
-        /// Each alarm gets its own player. DisplayOnly and other modes make no sound. Spoken alarms
-        /// read PopupText at the timer's volume.
+        /// Sound files play on the application's player, which Reset and Pause stop. DisplayOnly
+        /// and other modes make no sound. Spoken alarms read PopupText at the timer's volume.
         /// </summary>
         public static void PlaySound(TimerAttribs attibs)
         {
             switch (attibs.AlarmMode)
             {
                 case TimerAlarmMode.SoundFile:
-                    System.Windows.Media.MediaPlayer player = new System.Windows.Media.MediaPlayer();
+                    System.Windows.Media.MediaPlayer player = (Application.Current as App).player;
                     player.MediaEnded += delegate (object sender, EventArgs args) { player_MediaEnded(); };
                     player.Volume = attibs.Volume / 10.0;
                     if (Functions.FileMissing(attibs.SoundFile))
