@@ -168,6 +168,12 @@ namespace JumboTimer
             // Every load ends in the paused state with a zero display.
             Reset();
 
+            // The rest of what the editor sets and timers.xml stores: title colour and font, border,
+            // shown fields and info line; a timer saved hidden is hidden again.
+            Functions.ApplySettings();
+            if (attribs.Hide)
+                ChangeHiddenState(true);
+
             // With an invalid serial the warning replaces the whole context menu with order,
             // activate and exit entries.
             if (app.InvalidSerialFlag) 
