@@ -222,8 +222,11 @@ namespace JumboTimer
         public void ApplyAttributes()
         {
             // grid
+            // Setting Top moves the window, and Window_LocationChanged writes its place into the
+            // attributes at once, so the saved left is read before.
+            double left = attribs.window_left;
             Top = attribs.window_top;
-            Left = attribs.window_left;
+            Left = left;
             Width = attribs.window_width;
             Height = attribs.window_height;
 
