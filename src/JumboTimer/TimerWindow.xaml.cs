@@ -753,8 +753,10 @@ namespace JumboTimer
             trayIcon.Dispose();
             
             // Only a window with this exact title and type ends the whole application when closed.
+            // The exit runs once this window has closed: it closes every open timer, and a window
+            // cannot be closed again while it is closing.
             if (this.Title == "JumboTimer" && this.GetType() == typeof(TimerWindow))
-                Exit();
+                Dispatcher.BeginInvoke(new Action(Exit));
         }
 
         /// <summary>
