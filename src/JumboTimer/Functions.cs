@@ -889,8 +889,8 @@ namespace JumboTimer
 
         /// <summary>
         /// Returns true once per interval of clock seconds and at most once per distinct second.
-        /// Example: interval 5, tick 3 and current second 7 give 10; 10/5 = 2 differs from 3/5 = 0,
-        /// so it returns true and tick becomes 0.
+        /// Each new second adds one to tick. Example: interval 5 and tick 4 give 5; 5/5 = 1
+        /// differs from 4/5 = 0, so it returns true and tick becomes 0.
         /// </summary>
         internal static bool TickSeconds(int interval)
         {
@@ -899,7 +899,7 @@ namespace JumboTimer
                 return false;
 
             lastSecond = now;
-            var secondHand = tick + now;
+            var secondHand = tick + 1;
             bool tickSeconds = (secondHand / interval) != tick / interval;
             tick = secondHand % interval;
             return tickSeconds;

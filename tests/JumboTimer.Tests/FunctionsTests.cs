@@ -72,6 +72,18 @@ namespace JumboTimer.Tests
             // With an interval of one, every new second is a tick.
             Assert.True(Functions.TickSeconds(1));
             Assert.False(Functions.TickSeconds(1));
+
+            // With an interval of two, every second new second is a tick, wherever in the minute.
+            int ticks = 0;
+            for (int i = 0; i < 4; i++)
+            {
+                int second = DateTime.Now.Second;
+                while (DateTime.Now.Second == second)
+                    System.Threading.Thread.Sleep(10);
+                if (Functions.TickSeconds(2))
+                    ticks++;
+            }
+            Assert.Equal(2, ticks);
         }
     }
 }
