@@ -59,9 +59,9 @@ namespace System.Windows.ExtControls
       {
         // Exits early when the requested value already matches the upper dot's collapsed state, so
         // a repeated assignment changes nothing.
-        if (value ^ this.upperDot.Visibility == Visibility.Collapsed)
+        if (value == (this.upperDot.Visibility == Visibility.Collapsed))
           return;
-        bool flag = this.lowerDot.Visibility == Visibility.Collapsed;
+        bool flag = value;
         if (flag)
         {
           this.upperDot.Visibility = Visibility.Collapsed;
