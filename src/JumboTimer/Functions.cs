@@ -742,6 +742,7 @@ namespace JumboTimer
                 if (newFontSize == appropriateFont.Size)
                     break;
 
+                appropriateFont.Dispose();
                 appropriateFont = GetSafeFont(font, newFontSize);
 
                 extent = g.MeasureString(s, appropriateFont);
