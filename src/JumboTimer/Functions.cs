@@ -1057,9 +1057,12 @@ namespace JumboTimer
             }
         }
 
+        /// <summary>
+        /// Closes the application's player once its sound has ended, releasing the sound file.
+        /// </summary>
         public static void player_MediaEnded()
         {
-
+            (Application.Current as App).player.Close();
         }
 
         public static void SpeakMessage(string text, int volume)
