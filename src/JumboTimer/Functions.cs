@@ -60,6 +60,10 @@ namespace JumboTimer
         static int tick;
         static int lastSecond;
 
+        // Set once CloseAndExitAll has begun: a timer closed by it, or a prompt it shows, must not
+        // start the exit again and save the timers that are already closed.
+        static bool exiting;
+
         #region Helper methods
 
         #region Timer state
@@ -648,12 +652,16 @@ namespace JumboTimer
         #region Closing application
 
         /// <summary>
-        /// The timer file is saved first, while the timers are still open. Timers are then removed
-        /// from the highest index down so the remaining indices stay valid. The startup shortcut is
-        /// deleted and then offered again on every exit.
+        /// Runs once. The timer file is saved first, while the timers are still open. Timers are
+        /// then removed from the highest index down so the remaining indices stay valid. The
+        /// startup shortcut is deleted and then offered again on every exit.
         /// </summary>
         internal static void CloseAndExitAll()
         {
+            if (exiting)
+                return;
+            exiting = true;
+
             Functions.SaveWindows(DateTime.Now);
 
             for (int i = WindowManager.Count - 1; i >= 0; --i)
