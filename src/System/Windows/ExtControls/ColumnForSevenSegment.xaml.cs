@@ -28,8 +28,8 @@ namespace System.Windows.ExtControls
       set
       {
         // The same brush instance is shared by both dots, so one assignment keeps them identical.
-        this.upperDot.Fill = (Brush) value;
-        this.lowerDot.Fill = (Brush) value;
+        this.upperDot.Fill = value;
+        this.lowerDot.Fill = value;
       }
     }
 
@@ -41,8 +41,8 @@ namespace System.Windows.ExtControls
       }
       set
       {
-        this.upperDot.Stroke = (Brush) value;
-        this.lowerDot.Stroke = (Brush) value;
+        this.upperDot.Stroke = value;
+        this.lowerDot.Stroke = value;
       }
     }
 
@@ -61,8 +61,7 @@ namespace System.Windows.ExtControls
         // a repeated assignment changes nothing.
         if (value == (this.upperDot.Visibility == Visibility.Collapsed))
           return;
-        bool flag = value;
-        if (flag)
+        if (value)
         {
           this.upperDot.Visibility = Visibility.Collapsed;
           this.lowerDot.Visibility = Visibility.Collapsed;
@@ -74,14 +73,14 @@ namespace System.Windows.ExtControls
         }
         // In the designer the row span is left alone, so only visibility is affected at design
         // time.
-        if (DesignerProperties.GetIsInDesignMode((DependencyObject) this))
+        if (DesignerProperties.GetIsInDesignMode(this))
           return;
         // Row span is chosen from the upper dot's visibility after the update above: 2 when
         // visible, 4 when collapsed.
         if (this.upperDot.Visibility == Visibility.Visible)
-          Grid.SetRowSpan((UIElement) this.gridColumnForSevenSegment, 2);
+          Grid.SetRowSpan(this.gridColumnForSevenSegment, 2);
         else
-          Grid.SetRowSpan((UIElement) this.gridColumnForSevenSegment, 4);
+          Grid.SetRowSpan(this.gridColumnForSevenSegment, 4);
       }
     }
   }

@@ -42,12 +42,12 @@ namespace System.Windows.ExtControls
       SimpleSevenSegment.MINIMUM_PADDING_X = 10;
       SimpleSevenSegment.MINIMUM_PADDING_Y = 4;
       SimpleSevenSegment.MINIMUM_SEGMENT_SIZE = 10;
-      SimpleSevenSegment.SegmentStrokeProperty = DependencyProperty.Register("SegmentStroke", typeof (Color), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) (Color) ColorConverter.ConvertFromString("#AAAAAA"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
-      SimpleSevenSegment.SegmentFillOnProperty = DependencyProperty.Register("SegmentFillOn", typeof (Color), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) (Color) ColorConverter.ConvertFromString("#000000"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
-      SimpleSevenSegment.SegmentFillOffProperty = DependencyProperty.Register("SegmentFillOff", typeof (Color), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) (Color) ColorConverter.ConvertFromString("#CCCCCC"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
+      SimpleSevenSegment.SegmentStrokeProperty = DependencyProperty.Register("SegmentStroke", typeof (Color), typeof (SimpleSevenSegment), new FrameworkPropertyMetadata((Color) ColorConverter.ConvertFromString("#AAAAAA"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
+      SimpleSevenSegment.SegmentFillOnProperty = DependencyProperty.Register("SegmentFillOn", typeof (Color), typeof (SimpleSevenSegment), new FrameworkPropertyMetadata((Color) ColorConverter.ConvertFromString("#000000"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
+      SimpleSevenSegment.SegmentFillOffProperty = DependencyProperty.Register("SegmentFillOff", typeof (Color), typeof (SimpleSevenSegment), new FrameworkPropertyMetadata((Color) ColorConverter.ConvertFromString("#CCCCCC"), FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.ColorInfoChanged)));
       // The default character is a space, which UpdateSegmentCharacter treats as the all-flags
       // case.
-      SimpleSevenSegment.DisplayCharacterProperty = DependencyProperty.Register(nameof (DisplayCharacter), typeof (char), typeof (SimpleSevenSegment), (PropertyMetadata) new FrameworkPropertyMetadata((object) ' ', FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.CharacterChanged)));
+      SimpleSevenSegment.DisplayCharacterProperty = DependencyProperty.Register(nameof (DisplayCharacter), typeof (char), typeof (SimpleSevenSegment), new FrameworkPropertyMetadata(' ', FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(SimpleSevenSegment.CharacterChanged)));
     }
 
     public SimpleSevenSegment()
@@ -80,13 +80,13 @@ namespace System.Windows.ExtControls
       this._segment4.ClipToBounds = false;
       this._segment5.ClipToBounds = false;
       this._segment6.ClipToBounds = false;
-      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment0);
-      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment1);
-      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment2);
-      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment3);
-      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment4);
-      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment5);
-      this.canvasSimpleSevenSegment.Children.Add((UIElement) this._segment6);
+      this.canvasSimpleSevenSegment.Children.Add(this._segment0);
+      this.canvasSimpleSevenSegment.Children.Add(this._segment1);
+      this.canvasSimpleSevenSegment.Children.Add(this._segment2);
+      this.canvasSimpleSevenSegment.Children.Add(this._segment3);
+      this.canvasSimpleSevenSegment.Children.Add(this._segment4);
+      this.canvasSimpleSevenSegment.Children.Add(this._segment5);
+      this.canvasSimpleSevenSegment.Children.Add(this._segment6);
     }
 
     [Description("The segment's outline stroke bush.")]
@@ -101,7 +101,7 @@ namespace System.Windows.ExtControls
       }
       set
       {
-        this.SetValue(SimpleSevenSegment.SegmentStrokeProperty, (object) value);
+        this.SetValue(SimpleSevenSegment.SegmentStrokeProperty, value);
       }
     }
 
@@ -117,7 +117,7 @@ namespace System.Windows.ExtControls
       }
       set
       {
-        this.SetValue(SimpleSevenSegment.SegmentFillOnProperty, (object) value);
+        this.SetValue(SimpleSevenSegment.SegmentFillOnProperty, value);
       }
     }
 
@@ -133,7 +133,7 @@ namespace System.Windows.ExtControls
       }
       set
       {
-        this.SetValue(SimpleSevenSegment.SegmentFillOffProperty, (object) value);
+        this.SetValue(SimpleSevenSegment.SegmentFillOffProperty, value);
       }
     }
 
@@ -149,7 +149,7 @@ namespace System.Windows.ExtControls
       }
       set
       {
-        this.SetValue(SimpleSevenSegment.DisplayCharacterProperty, (object) value);
+        this.SetValue(SimpleSevenSegment.DisplayCharacterProperty, value);
       }
     }
 
@@ -165,8 +165,7 @@ namespace System.Windows.ExtControls
       DependencyObject obj,
       DependencyPropertyChangedEventArgs e)
     {
-      SimpleSevenSegment simpleSevenSegment = obj as SimpleSevenSegment;
-      simpleSevenSegment.UpdateSegmentCharacter();
+      (obj as SimpleSevenSegment).UpdateSegmentCharacter();
     }
 
     private void HandleSizeChanged(object sender, SizeChangedEventArgs e)
@@ -181,19 +180,15 @@ namespace System.Windows.ExtControls
     /// </summary>
     private void UpdateSegmentGeometry()
     {
-      int num1 = MathUtils.RoundDoubleToInt(this.RenderSize.Height);
-      int num2 = num1;
-      int num3 = num2 / 200;
+      int height = MathUtils.RoundDoubleToInt(this.RenderSize.Height);
+      int steps = height / 200;
       int widthOfSegment = SimpleSevenSegment.MINIMUM_SEGMENT_SIZE;
-      if (num3 < 1)
-      {
-        num2 = num1 - SimpleSevenSegment.MINIMUM_PADDING_Y;
-        num3 = num2 / 200;
-      }
-      if (num3 >= 1)
+      if (steps < 1)
+        steps = (height - SimpleSevenSegment.MINIMUM_PADDING_Y) / 200;
+      if (steps >= 1)
       {
         // Clamped so the width never drops below MINIMUM_SEGMENT_SIZE.
-        widthOfSegment = num3 * 10;
+        widthOfSegment = steps * 10;
         if (widthOfSegment < SimpleSevenSegment.MINIMUM_SEGMENT_SIZE)
           widthOfSegment = SimpleSevenSegment.MINIMUM_SEGMENT_SIZE;
       }
@@ -218,13 +213,13 @@ namespace System.Windows.ExtControls
       }
       else
       {
-        this._segmentFlags.Segment0 = (this.DisplayCharacter & 1) > '\0';
-        this._segmentFlags.Segment1 = (this.DisplayCharacter & 2) > '\0';
-        this._segmentFlags.Segment2 = (this.DisplayCharacter & 4) > '\0';
-        this._segmentFlags.Segment3 = (this.DisplayCharacter & 8) > '\0';
-        this._segmentFlags.Segment4 = (this.DisplayCharacter & 16) > '\0';
-        this._segmentFlags.Segment5 = (this.DisplayCharacter & ' ') > '\0';
-        this._segmentFlags.Segment6 = (this.DisplayCharacter & '@') > '\0';
+        this._segmentFlags.Segment0 = (this.DisplayCharacter & 1) != 0;
+        this._segmentFlags.Segment1 = (this.DisplayCharacter & 2) != 0;
+        this._segmentFlags.Segment2 = (this.DisplayCharacter & 4) != 0;
+        this._segmentFlags.Segment3 = (this.DisplayCharacter & 8) != 0;
+        this._segmentFlags.Segment4 = (this.DisplayCharacter & 16) != 0;
+        this._segmentFlags.Segment5 = (this.DisplayCharacter & 32) != 0;
+        this._segmentFlags.Segment6 = (this.DisplayCharacter & 64) != 0;
       }
       // Colours are reapplied here because each segment's fill follows the flags just computed.
       this.UpdateSegmentColors();
@@ -236,24 +231,23 @@ namespace System.Windows.ExtControls
     /// </summary>
     private void UpdateSegmentColors()
     {
-      Color color1 = this.SegmentStroke;
+      Color segmentStroke = this.SegmentStroke;
       Color segmentFillOn = this.SegmentFillOn;
       Color segmentFillOff = this.SegmentFillOff;
-      Color color2 = color1;
-      this._segment0.Stroke = (Brush) new SolidColorBrush(color2);
-      this._segment1.Stroke = (Brush) new SolidColorBrush(color2);
-      this._segment2.Stroke = (Brush) new SolidColorBrush(color2);
-      this._segment3.Stroke = (Brush) new SolidColorBrush(color2);
-      this._segment4.Stroke = (Brush) new SolidColorBrush(color2);
-      this._segment5.Stroke = (Brush) new SolidColorBrush(color2);
-      this._segment6.Stroke = (Brush) new SolidColorBrush(color2);
-      this._segment0.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment0 ? segmentFillOn : segmentFillOff);
-      this._segment1.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment1 ? segmentFillOn : segmentFillOff);
-      this._segment2.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment2 ? segmentFillOn : segmentFillOff);
-      this._segment3.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment3 ? segmentFillOn : segmentFillOff);
-      this._segment4.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment4 ? segmentFillOn : segmentFillOff);
-      this._segment5.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment5 ? segmentFillOn : segmentFillOff);
-      this._segment6.Fill = (Brush) new SolidColorBrush(this._segmentFlags.Segment6 ? segmentFillOn : segmentFillOff);
+      this._segment0.Stroke = new SolidColorBrush(segmentStroke);
+      this._segment1.Stroke = new SolidColorBrush(segmentStroke);
+      this._segment2.Stroke = new SolidColorBrush(segmentStroke);
+      this._segment3.Stroke = new SolidColorBrush(segmentStroke);
+      this._segment4.Stroke = new SolidColorBrush(segmentStroke);
+      this._segment5.Stroke = new SolidColorBrush(segmentStroke);
+      this._segment6.Stroke = new SolidColorBrush(segmentStroke);
+      this._segment0.Fill = new SolidColorBrush(this._segmentFlags.Segment0 ? segmentFillOn : segmentFillOff);
+      this._segment1.Fill = new SolidColorBrush(this._segmentFlags.Segment1 ? segmentFillOn : segmentFillOff);
+      this._segment2.Fill = new SolidColorBrush(this._segmentFlags.Segment2 ? segmentFillOn : segmentFillOff);
+      this._segment3.Fill = new SolidColorBrush(this._segmentFlags.Segment3 ? segmentFillOn : segmentFillOff);
+      this._segment4.Fill = new SolidColorBrush(this._segmentFlags.Segment4 ? segmentFillOn : segmentFillOff);
+      this._segment5.Fill = new SolidColorBrush(this._segmentFlags.Segment5 ? segmentFillOn : segmentFillOff);
+      this._segment6.Fill = new SolidColorBrush(this._segmentFlags.Segment6 ? segmentFillOn : segmentFillOff);
     }
 
     /// <summary>
@@ -273,7 +267,7 @@ namespace System.Windows.ExtControls
     {
       this.Width = this._segmentCharacterWidth * horizontalScale;
       this.Height = this._segmentCharacterHeight * verticalScale;
-      this.canvasSimpleSevenSegment.RenderTransform = (Transform) new ScaleTransform(horizontalScale, verticalScale);
+      this.canvasSimpleSevenSegment.RenderTransform = new ScaleTransform(horizontalScale, verticalScale);
     }
 
     /// <summary>
