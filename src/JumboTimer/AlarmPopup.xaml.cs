@@ -20,9 +20,9 @@ namespace JumboTimer
     private void ToggleBorderColor()
     {
       if (this.IsActive)
-        this.border.Fill = (System.Windows.Media.Brush) new System.Windows.Media.LinearGradientBrush((System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#AA0000"), (System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#FF0000"), 90.0);
+        this.border.Fill = new System.Windows.Media.LinearGradientBrush((System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#AA0000"), (System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#FF0000"), 90.0);
       else
-        this.border.Fill = (System.Windows.Media.Brush) new System.Windows.Media.LinearGradientBrush((System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#CC0000"), (System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#FF0000"), 90.0);
+        this.border.Fill = new System.Windows.Media.LinearGradientBrush((System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#CC0000"), (System.Windows.Media.Color) System.Windows.Media.ColorConverter.ConvertFromString("#FF0000"), 90.0);
     }
 
     private void alarmPopup_Loaded(object sender, RoutedEventArgs e)
@@ -47,7 +47,7 @@ namespace JumboTimer
           {
             AlarmEntry child = new AlarmEntry(timerWindow);
             child.Margin = new Thickness(0.0, 1.0, 0.0, 1.0);
-            this.stackPanel.Children.Add((UIElement) child);
+            this.stackPanel.Children.Add(child);
           }
         }
       }
@@ -57,10 +57,10 @@ namespace JumboTimer
         {
           AlarmEntry child = new AlarmEntry(closedTimer);
           // Closed-timer entries are sized 10 pixels narrower than the 300-wide panel, giving 290.
-          child.Width = (double) (Convert.ToInt32(this.stackPanel.Width) - 10);
+          child.Width = Convert.ToInt32(this.stackPanel.Width) - 10;
           child.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
           child.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Center;
-          this.stackPanel.Children.Add((UIElement) child);
+          this.stackPanel.Children.Add(child);
         }
       }
     }
@@ -76,7 +76,7 @@ namespace JumboTimer
       // Close runs only after the half-second fade finishes, so the closing handler fires once
       // opacity reaches zero.
       animation.Completed += (s, args) => this.Close();
-      this.BeginAnimation(UIElement.OpacityProperty, (AnimationTimeline) animation);
+      this.BeginAnimation(UIElement.OpacityProperty, animation);
     }
 
     private void alarmPopup_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
