@@ -375,7 +375,7 @@ namespace JumboTimer
         {
             ((Forms.ContextMenuStrip)sender).Items.Clear();
 
-            ((Forms.ContextMenuStrip)sender).Items.Add("Show All Timers", null, exit_Click);
+            ((Forms.ContextMenuStrip)sender).Items.Add("Show All Timers", null, showAll_Click);
             ((Forms.ContextMenuStrip)sender).Items.Add("Hide All Timers", null, fade_Click);
 
             // Leaving Cancel false lets the freshly built menu open.
@@ -385,7 +385,7 @@ namespace JumboTimer
         /// <summary>
         /// Tray icon context menu: Show all timers
         /// </summary>
-        private void exit_Click(object sender, EventArgs e)
+        private void showAll_Click(object sender, EventArgs e)
         {
             // Shows every timer window, not only this one.
             IEnumerable<Window> timers = Application.Current.Windows.OfType<Window>().Where(x => x is TimerWindow && !(x is MainWindow));
@@ -449,7 +449,7 @@ namespace JumboTimer
         private void timerWindow_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // Position is taken relative to this window, matching the grid's 10-pixel margins.
-            Point point = new Point(e.GetPosition(timerWindow).X, e.GetPosition(timerWindow).Y);
+            Point point = e.GetPosition(timerWindow);
 
             // The outer grid rows and columns are 10 pixels, so a release within that margin at
             // the top or left edge reveals the buttons and the resize grip.
@@ -563,20 +563,20 @@ namespace JumboTimer
 
             // Every other timer window takes this window's size, position and button visibility.
             IEnumerable<Window> timers = Application.Current.Windows.OfType<Window>().Where(x => x is TimerWindow && !(x is MainWindow));
-            foreach (Window win in timers)
+            foreach (TimerWindow win in timers)
             {
                 // Skips the window whose size just changed, so it does not copy its own values.
                 if (win == sender)
                     continue;
-                (win as TimerWindow).stackPanel.Height = grid.RowDefinitions[1].ActualHeight;
-                (win as TimerWindow).stackPanel.Width = grid.ColumnDefinitions[1].ActualWidth;
+                win.stackPanel.Height = grid.RowDefinitions[1].ActualHeight;
+                win.stackPanel.Width = grid.ColumnDefinitions[1].ActualWidth;
 
-                (win as TimerWindow).buttons.Visibility = buttons.Visibility;
+                win.buttons.Visibility = buttons.Visibility;
 
-                (win as TimerWindow).Width = Width;
-                (win as TimerWindow).Height = Height;
-                (win as TimerWindow).Top = Top;
-                (win as TimerWindow).Left = Left;
+                win.Width = Width;
+                win.Height = Height;
+                win.Top = Top;
+                win.Left = Left;
             }
 
             AdjustControlsOnResize();
@@ -611,15 +611,15 @@ namespace JumboTimer
             resizeTimer.Start();
 
             IEnumerable<Window> timers = Application.Current.Windows.OfType<Window>().Where(x => x is TimerWindow && !(x is MainWindow));
-            foreach (Window win in timers)
+            foreach (TimerWindow win in timers)
             {
                 if (win == this)
                     continue;
 
-                (win as TimerWindow).stackPanel.UpdateLayout();
+                win.stackPanel.UpdateLayout();
                             
-                (win as TimerWindow).labelGrid.UpdateLayout();
-                foreach (Label label in (win as TimerWindow).labelGrid.Children.OfType<Label>())
+                win.labelGrid.UpdateLayout();
+                foreach (Label label in win.labelGrid.Children.OfType<Label>())
                 {
                     double val = (label.ActualWidth + label.ActualHeight) / App.HSCALE;
                     if (val > 10.0)
@@ -900,9 +900,9 @@ namespace JumboTimer
             // The refresh interval is pushed to every timer so all displays update at the same
             // rate.
             IEnumerable<Window> list = Application.Current.Windows.OfType<Window>().Where(x => x is TimerWindow && !(x is MainWindow));
-            foreach (Window win in list)
+            foreach (TimerWindow win in list)
             {
-                (win as TimerWindow).ticker.Interval = ticker.Interval;
+                win.ticker.Interval = ticker.Interval;
             }
         }
 
@@ -1028,8 +1028,6 @@ namespace JumboTimer
         /// </summary>
         public void StartStopTimer()
         {
-            TimerState curstate = TimerState.COUNTING;
-
             // The current state is read back from the info label text. These strings must stay the
             // same as the ones written in ChangeState, or start and pause stop working.
             if (infoLabel.Content.ToString() == "Paused" || infoLabel.Content.ToString() == "Finished" || 
