@@ -297,12 +297,11 @@ namespace JumboTimer
                     windowTop = SystemParameters.WorkArea.Top + mhw - m - SystemParameters.WindowCaptionButtonHeight;
             }
 
-            // Left and Top are written only when they move by at least ZeroPointFive (0.5 once
+            // Left and Top are written only when they move by at least MinimumMove (0.5 once
             // settings are applied). Smaller sub-pixel differences leave the window untouched.
-            var b = tw.ZeroPointFive;
-            if (Math.Abs(tw.Left - windowLeft) >= b)
+            if (Math.Abs(tw.Left - windowLeft) >= tw.MinimumMove)
                 tw.Left = windowLeft;
-            if (Math.Abs(tw.Top - windowTop) >= b)
+            if (Math.Abs(tw.Top - windowTop) >= tw.MinimumMove)
                 tw.Top = windowTop;
         }
 
@@ -462,7 +461,7 @@ namespace JumboTimer
                     Link.Description = "Does what countdown timers do, and more.";
                     Link.Save();
                 }
-                catch (Exception ex)
+                catch
                 {
                     System.Windows.MessageBox.Show("Error in creating shortcut.", "Jumbo Timer", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
@@ -558,7 +557,7 @@ namespace JumboTimer
             {
                 try
                 {
-                    hook.RegisterHotkey((ModifierKeys)modifiers, (System.Windows.Input.Key)KeyInterop.KeyFromVirtualKey((int)key));
+                    hook.RegisterHotkey((ModifierKeys)modifiers, KeyInterop.KeyFromVirtualKey((int)key));
                 }
                 catch
                 {
@@ -806,7 +805,7 @@ namespace JumboTimer
                 w.border.Background = new SolidColorBrush(w.Timer.BackgroundColor);
                 w.border.BorderBrush = new SolidColorBrush(w.Timer.BorderColor);
                 w.easterEgg.Foreground = new SolidColorBrush(w.Timer.DigitsColor);
-                w.ZeroPointFive = 0.5;
+                w.MinimumMove = 0.5;
 
                 w.Days.Visibility = w.daysHoursDelimiter.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowDays) ? Visibility.Visible : Visibility.Collapsed;
                 w.Hours.Visibility = w.hoursMinutesDelimiter.Visibility = (w.Mode == TimerMode.CountDown || w.Timer.ShowHours) ? Visibility.Visible : Visibility.Collapsed;
@@ -1042,25 +1041,25 @@ namespace JumboTimer
         /// Sound files play on the application's player, which Reset and Pause stop. DisplayOnly
         /// and other modes make no sound. Spoken alarms read PopupText at the timer's volume.
         /// </summary>
-        public static void PlaySound(TimerAttribs attibs)
+        public static void PlaySound(TimerAttribs attribs)
         {
-            switch (attibs.AlarmMode)
+            switch (attribs.AlarmMode)
             {
                 case TimerAlarmMode.SoundFile:
                     System.Windows.Media.MediaPlayer player = (Application.Current as App).player;
                     player.MediaEnded += delegate (object sender, EventArgs args) { player_MediaEnded(); };
-                    player.Volume = attibs.Volume / 10.0;
-                    if (Functions.FileMissing(attibs.SoundFile))
-                        System.Windows.MessageBox.Show("WAV file is missing: \r\n" + attibs.SoundFile, "Jumbo Timer", MessageBoxButton.OK, MessageBoxImage.Information);
+                    player.Volume = attribs.Volume / 10.0;
+                    if (Functions.FileMissing(attribs.SoundFile))
+                        System.Windows.MessageBox.Show("WAV file is missing: \r\n" + attribs.SoundFile, "Jumbo Timer", MessageBoxButton.OK, MessageBoxImage.Information);
                     else
                     {
-                        player.Open(new Uri(attibs.SoundFile));
+                        player.Open(new Uri(attribs.SoundFile));
                         player.Play();
                     }
                     break;
 
                 case TimerAlarmMode.SpeakText:
-                    SpeakMessage(attibs.PopupText, attibs.Volume);
+                    SpeakMessage(attribs.PopupText, attribs.Volume);
                     break;
             }
         }

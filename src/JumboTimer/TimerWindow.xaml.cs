@@ -58,7 +58,7 @@ namespace JumboTimer
         public bool ApplyingSettings;
 
         // The least move that Functions.LimitLocationToScreen writes.
-        public double ZeroPointFive;
+        public double MinimumMove;
 
         public double dpiFactorX = 1.0;
         public double dpiFactorY = 1.0;
