@@ -765,7 +765,7 @@ namespace JumboTimer
         private void Tick()
         {
             TimeSpan diff = ShownTime();
-            double hascale  = (App.Current as App).Settings.m_horizontalFontScale;
+            double hscale = (App.Current as App).Settings.m_horizontalFontScale;
             double vscale = (App.Current as App).Settings.m_verticalFontScale;
 
             // Clamps the time to the limit so the display freezes at maxTime, or at zero when a
@@ -782,27 +782,27 @@ namespace JumboTimer
 
             // Days are split into two digits, so 34 days shows 3 and 4.
             tenDays.DisplayChar(diff.Days / 10);
-            tenDays.Sizing(hascale, vscale);
+            tenDays.Sizing(hscale, vscale);
             singleDays.DisplayChar(diff.Days % 10);
-            singleDays.Sizing(hascale, vscale);
+            singleDays.Sizing(hscale, vscale);
             tenHours.DisplayChar(diff.Hours / 10);
-            tenHours.Sizing(hascale, vscale);
+            tenHours.Sizing(hscale, vscale);
             singleHours.DisplayChar(diff.Hours % 10);
-            singleHours.Sizing(hascale, vscale);
+            singleHours.Sizing(hscale, vscale);
             tenMinutes.DisplayChar(diff.Minutes / 10);
-            tenMinutes.Sizing(hascale, vscale);
+            tenMinutes.Sizing(hscale, vscale);
             singleMinutes.DisplayChar(diff.Minutes % 10);
-            singleMinutes.Sizing(hascale, vscale);
+            singleMinutes.Sizing(hscale, vscale);
             tenSeconds.DisplayChar(diff.Seconds / 10);
-            tenSeconds.Sizing(hascale, vscale);
+            tenSeconds.Sizing(hscale, vscale);
             singleSeconds.DisplayChar(diff.Seconds % 10);
-            singleSeconds.Sizing(hascale, vscale);
+            singleSeconds.Sizing(hscale, vscale);
             // Milliseconds run from 0 to 999. Hundreds give the first digit and tens give the
             // second, so 987 ms shows 9 and 8, and the last millisecond digit is dropped.
             tenMilliseconds.DisplayChar(diff.Milliseconds / 100);
-            tenMilliseconds.Sizing(hascale, vscale);
+            tenMilliseconds.Sizing(hscale, vscale);
             singleMilliseconds.DisplayChar(diff.Milliseconds / 10 % 10);
-            singleMilliseconds.Sizing(hascale, vscale);
+            singleMilliseconds.Sizing(hscale, vscale);
 
             // The alarm is checked only when an alarm string is set. An empty string means no
             // alarm.
@@ -982,29 +982,29 @@ namespace JumboTimer
         public void UpdateDisplay()
         {
             TimeSpan diff = ShownTime();
-            double hascale = (App.Current as App).Settings.m_horizontalFontScale;
+            double hscale = (App.Current as App).Settings.m_horizontalFontScale;
             double vscale = (App.Current as App).Settings.m_verticalFontScale;
 
             tenDays.DisplayChar(diff.Days / 10);
-            tenDays.Sizing(hascale, vscale);
+            tenDays.Sizing(hscale, vscale);
             singleDays.DisplayChar(diff.Days % 10);
-            singleDays.Sizing(hascale, vscale);
+            singleDays.Sizing(hscale, vscale);
             tenHours.DisplayChar(diff.Hours / 10);
-            tenHours.Sizing(hascale, vscale);
+            tenHours.Sizing(hscale, vscale);
             singleHours.DisplayChar(diff.Hours % 10);
-            singleHours.Sizing(hascale, vscale);
+            singleHours.Sizing(hscale, vscale);
             tenMinutes.DisplayChar(diff.Minutes / 10);
-            tenMinutes.Sizing(hascale, vscale);
+            tenMinutes.Sizing(hscale, vscale);
             singleMinutes.DisplayChar(diff.Minutes % 10);
-            singleMinutes.Sizing(hascale, vscale);
+            singleMinutes.Sizing(hscale, vscale);
             tenSeconds.DisplayChar(diff.Seconds / 10);
-            tenSeconds.Sizing(hascale, vscale);
+            tenSeconds.Sizing(hscale, vscale);
             singleSeconds.DisplayChar(diff.Seconds % 10);
-            singleSeconds.Sizing(hascale, vscale);
+            singleSeconds.Sizing(hscale, vscale);
             tenMilliseconds.DisplayChar(diff.Milliseconds / 100);
-            tenMilliseconds.Sizing(hascale, vscale);
+            tenMilliseconds.Sizing(hscale, vscale);
             singleMilliseconds.DisplayChar(diff.Milliseconds / 10 % 10);
-            singleMilliseconds.Sizing(hascale, vscale);
+            singleMilliseconds.Sizing(hscale, vscale);
         }
 
         /// <summary>
